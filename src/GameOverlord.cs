@@ -116,7 +116,7 @@ public class GameOverlord : MonoBehaviour
             bestScoreLabel.text = "" + currentBest;
             if (isLoggedIn == true)
             {
-                Social.ReportScore(getWallHeight(), "LEADERBOARD_ID", (bool success) =>
+                Social.ReportScore(getWallHeight(), Constants.leaderboard_build_the_wall, (bool success) =>
                 {
                 });
             }

@@ -17,7 +17,7 @@ public class HighScoreOnClick : MonoBehaviour
         // Plugin exceptions are only logged, so a failed open never stops the game.
         try
         {
-            GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+            GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI(Constants.leaderboard_build_the_wall);
         }
         catch (System.Exception e)
         {
