@@ -216,9 +216,11 @@ namespace UnityEngine
 
     public static class Physics2D
     {
+        /// <summary>Of the colliders that the circle touches, the nearest.</summary>
         public static Collider2D OverlapCircle(Vector2 point, float radius) =>
-            Engine.Active().Select(g => g.GetComponent<CircleCollider2D>()).FirstOrDefault(c => c != null &&
-                ((Vector3)point - (Vector3)(Vector2)c.transform.position).magnitude <= radius + c.radius);
+            Engine.Active().Select(g => g.GetComponent<CircleCollider2D>()).Where(c => c != null)
+                .Select(c => (c, distance: ((Vector3)point - (Vector3)(Vector2)c.transform.position).magnitude))
+                .Where(h => h.distance <= radius + h.c.radius).OrderBy(h => h.distance).FirstOrDefault().c;
     }
 
     public class Sprite : Object { }
