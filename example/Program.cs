@@ -74,7 +74,9 @@ public static class Program
     {
         var camera = new GameObject("Main Camera");
         camera.transform.position = new Vector3(0f, 5f, -10f);
-        camera.AddComponent<Camera>();
+        var view = camera.AddComponent<Camera>();
+        view.pixelWidth = Width;
+        view.pixelHeight = Height;
         var boss = new GameObject("BossMan") { tag = "Overlord" };
         var overlord = boss.AddComponent<GameOverlord>();
         camera.AddComponent<CameraController>().overlord = overlord;

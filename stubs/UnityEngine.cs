@@ -174,7 +174,7 @@ namespace UnityEngine
     public class Camera : Component
     {
         public float orthographicSize = 5f;
-        public int pixelWidth = 540, pixelHeight = 960;
+        public int pixelWidth, pixelHeight;
 
         public static Camera main => FindObjectOfType<Camera>();
         float halfWidth => orthographicSize * pixelWidth / pixelHeight;
