@@ -36,19 +36,20 @@ public class GameTests
         for (var frames = Mathf.Round(seconds / Time.deltaTime); frames > 0; frames--)
         {
             Program.Run("wait 0.02");
-            var alien = Items().FirstOrDefault(g => g.GetComponent<BadAlienController>() != null && g.GetComponent<Rigidbody2D>().velocity.y < 0 && Viewport(g).y is > 0f and < 0.25f);
-            if (defend && alien != null)
+            var alien = defend ? Falling<BadAlienController>(0f, 0.25f) : null;
+            if (alien != null)
                 Tap(alien);
         }
     }
 
-    static GameObject Falling<T>() => Items().FirstOrDefault(g => g.GetComponent<T>() != null && g.GetComponent<Rigidbody2D>().velocity.y < 0 && Viewport(g).y is > 0.3f and < 1f);
+    static GameObject Falling<T>(float low, float high) => Items().FirstOrDefault(g =>
+        g.GetComponent<T>() != null && g.GetComponent<Rigidbody2D>().velocity.y < 0 && Viewport(g).y > low && Viewport(g).y < high);
 
     static GameObject WaitFor<T>()
     {
-        for (var i = 0; i < 3000 && Falling<T>() == null; i++)
+        for (var i = 0; i < 3000 && Falling<T>(0.3f, 1f) == null; i++)
             Wait(0.02f);
-        return Falling<T>();
+        return Falling<T>(0.3f, 1f);
     }
 
     static string Output(string command)
