@@ -26,6 +26,10 @@ public class GameOverlord : MonoBehaviour
     internal void InjureWall()
     {
         currentWallHealth--;
+        if (currentWallHealth <= 0)
+        {
+            Death("You tapped too many bad bricks.");
+        }
     }
 
     public void Awake()

@@ -118,7 +118,7 @@ public class GameTests
     }
 
     [Fact]
-    public void TappingABadBrickRemovesItAndTheWallDoesNotGrow()
+    public void TappingABadBrickRemovesItAndTheWallDoesNotGrowAndTheThirdEndsTheGame()
     {
         Begin();
         var brick = WaitFor<BadBrickController>();
@@ -126,6 +126,10 @@ public class GameTests
         Assert.DoesNotContain(brick, Engine.Active());
         Assert.Equal("0'", Text("Wall Height"));
         Assert.Null(UnityEngine.Object.FindObjectOfType<BrickLayingRobot>());
+        Tap(WaitFor<BadBrickController>());
+        Assert.True(Overlord.isAlive);
+        Tap(WaitFor<BadBrickController>());
+        Assert.Equal("FAILURE:\nYou tapped too many bad bricks.", Text("Failure"));
     }
 
     [Fact]
