@@ -90,7 +90,7 @@ public class GameOverlord : MonoBehaviour
         var source = Camera.main.ViewportToWorldPoint(new Vector3(0f, 0.5f, 0));
 
         // This robot starts 2 units left of the screen's left edge, at the wall height.
-        var brickLoc = new Vector3(source.x - 2, getWallHeight()+0f, 0f);
+        var brickLoc = new Vector3(source.x - 2, getWallHeight(), 0f);
         Instantiate(brickLayingRobot, brickLoc, Quaternion.identity);
     }
     /// <summary>
@@ -136,7 +136,7 @@ public class GameOverlord : MonoBehaviour
         var source = Camera.main.ViewportToWorldPoint(new Vector3(0f, 0.5f, 0));
 
         // This robot starts 4 units left of the screen edge and lays the tapped sprite.
-        var brickLoc = new Vector3(source.x - 4, getWallHeight()+0f, 0f);
+        var brickLoc = new Vector3(source.x - 4, getWallHeight(), 0f);
         var b =Instantiate(brickLayingRobot, brickLoc, Quaternion.identity) as GameObject;
         b.GetComponent<BrickLayingRobot>().setType(brickToLay);
     }
